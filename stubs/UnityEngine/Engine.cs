@@ -57,7 +57,7 @@ namespace UnityEngine {
 				if(!ReferenceEquals(r.owner, null) && !r.owner) {
 					routines.Remove(r);
 				}
-				else if(r.frame < Time.frameCount && clock >= r.due - Slack && routines.Contains(r)) {
+				else if(r.frame < Time.frameCount && clock >= r.due - Slack) {
 					Step(r);
 				}
 			}
@@ -99,11 +99,12 @@ namespace UnityEngine {
 			catch(Exception e) {
 				Report(e);
 			}
-			WaitForSeconds wait = more ? r.steps.Current as WaitForSeconds : null;
-			r.due = clock + (wait == null ? 0 : wait.seconds);
 			if(!more) {
 				routines.Remove(r);
+				return;
 			}
+			WaitForSeconds wait = r.steps.Current as WaitForSeconds;
+			r.due = clock + (wait == null ? 0 : wait.seconds);
 		}
 
 		internal static IEnumerator Later(float time, Action act) {

@@ -41,7 +41,6 @@ namespace UnityEngine {
 			}
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			copy.transform.localScale = original.transform.localScale;
 			return copy;
 		}
 
