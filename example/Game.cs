@@ -90,6 +90,11 @@ public static class Game {
 			status += " | player " + Show(player.transform.position) + " health " + player.GetComponent<Player>().currentHealth + " hearts " + hearts
 				+ " | camera " + Show(Camera.main.transform.position) + " | story " + GameObject.Find("Story").GetComponent<Animator>().GetFloat("Story");
 		}
+		GameObject doors = GameObject.Find("Room_02");
+		if(doors) {
+			Animator anim = doors.GetComponent<Animator>();
+			status += " | doors " + anim.GetInteger("EnemyCount") + (anim.GetBool("PlayerInRoom") ? " player in" : "");
+		}
 		return status + " | time " + Time.timeScale + (ScreenShake.isShaking ? " | shaking" : "") + " | shown:" + string.Concat(screens.Where(s => GameObject.Find(s)).Select(s => " " + s));
 	}
 
