@@ -65,7 +65,7 @@ public class HeartContainer : MonoBehaviour {
 				Debug.Log("second dmg");
 				UpdateUi(_empty);
 			}
-			else if(Hearts[heartContainerCount].CompareTag("Hearts_Empty")){
+			else if(Hearts[heartContainerCount].CompareTag("Hearts_Empty") && heartContainerCount > 0){
 				Debug.Log("third dmg");
 				heartContainerCount--;
 				if(Hearts[heartContainerCount].CompareTag("Hearts_Full")){

@@ -307,7 +307,7 @@ public class Player : MonoBehaviour {
 			pauseCanvas.SetActive(pauseActive);
 		} else if(!pauseActive){
 			Cursor.visible = false;
-			Time.timeScale = 1f;
+			Time.timeScale = finish ? 0f : 1f;
 			pauseCanvas.SetActive(pauseActive);
 		}
 	}
@@ -337,9 +337,6 @@ public class Player : MonoBehaviour {
 	IEnumerator DeathAnim(float animTime){
 		if(source.isPlaying){
 			source.Stop();
-		}
-		else{
-			source.PlayOneShot(deathSound);
 		}
 		source.PlayOneShot(deathSound);
 		anim.SetBool("Death", true);

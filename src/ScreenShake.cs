@@ -11,10 +11,14 @@ public class ScreenShake : MonoBehaviour {
 	void Start(){
 		// Only the last instance to start is reachable through Instance.
 		Instance = this;
+		isShaking = false;
 	}
 
 	public void Shake(float amplitude, float duration){
-		initialPosition = transform.localPosition;
+		// While a shake runs, the position it started from stays the rest position.
+		if(!isShaking){
+			initialPosition = transform.localPosition;
+		}
 		_amplitude = amplitude;
 		isShaking = true;
 		// A new shake cancels the pending stop, so overlapping hits lengthen the shake instead of
@@ -34,7 +38,7 @@ public class ScreenShake : MonoBehaviour {
 		}
 		else if(!isShaking){
 			if(transform.localPosition != initialPosition){
-				transform.position = initialPosition;
+				transform.localPosition = initialPosition;
 			}
 		}
 	}

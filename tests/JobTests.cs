@@ -96,6 +96,7 @@ public class JobTests {
 		Assert.Contains("story 4", Playing());
 		Assert.False(Story.IsPlayingStory);
 		Assert.Contains("story 5", Run("touch Player Finish"));
+		Assert.Contains("time 0", Game.Step(""));
 		Assert.True(Story.IsPlayingStory);
 		Assert.Contains("story 8", Run("Jump", "", "Jump", "", "Jump", ""));
 		Assert.StartsWith("scene 0", Game.Step(""));
@@ -142,7 +143,13 @@ public class JobTests {
 		Assert.Contains("shaking", hit);
 		Assert.Equal(2f / 3, Of<Image>("Health").fillAmount);
 		Assert.Contains("health 2 hearts FFE", Run("touch Player Enemy"));
+		Transform shaken = GameObject.Find("Shake").transform;
+		ScreenShake.Instance.Shake(0.2f, 0.5f);
 		Assert.DoesNotContain("shaking", Frames(10));
+		Assert.Equal(new Vector3(0, 0, 0), shaken.localPosition);
+		shaken.localPosition = new Vector3(1, 1, 1);
+		Run("");
+		Assert.Equal(new Vector3(0, 0, 0), shaken.localPosition);
 		Assert.Contains("health 1 hearts FEE", Run("touch Player Enemy"));
 	}
 
@@ -174,8 +181,10 @@ public class JobTests {
 		Assert.EndsWith("time 0 | shown: Options Window PauseCanvas", Run("escape"));
 		Assert.Contains("Help Window", Run("click PauseCanvas HelpMenu"));
 		Assert.EndsWith("time 1 | shown:", Run("click PauseCanvas Resume", ""));
-		Run("escape", "click PauseCanvas Restart");
-		Assert.Contains("LoadingScreen", Run(""));
+		Run("touch Player Enemy", "escape", "click PauseCanvas Restart");
+		string restarted = Run("");
+		Assert.Contains("LoadingScreen", restarted);
+		Assert.DoesNotContain("shaking", restarted);
 		Assert.StartsWith("scene 0", Run("", "", "escape", "click PauseCanvas toMainMenu", ""));
 	}
 
@@ -224,6 +233,9 @@ public class JobTests {
 		Assert.Contains("hearts FFE", Run(""));
 		GameObject.Find("Player").GetComponent<Player>().Heal(3);
 		Assert.Contains("health 3 hearts FFF", Run(""));
+		GameObject.Find("Health").SendMessage("HeartDmg", 4f, SendMessageOptions.RequireReceiver);
+		GameObject.Find("Player").GetComponent<Player>().Heal(1);
+		Assert.Contains("hearts FEE", Run(""));
 	}
 
 	[Fact]
