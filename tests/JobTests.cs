@@ -231,10 +231,10 @@ public class JobTests {
 		Playing();
 		GameObject.Find("Health").SendMessage("HeartDmg", 0.75f, SendMessageOptions.RequireReceiver);
 		Assert.Contains("hearts FFE", Run(""));
-		GameObject.Find("Player").GetComponent<Player>().Heal(3);
+		Of<Player>("Player").Heal(3);
 		Assert.Contains("health 3 hearts FFF", Run(""));
 		GameObject.Find("Health").SendMessage("HeartDmg", 4f, SendMessageOptions.RequireReceiver);
-		GameObject.Find("Player").GetComponent<Player>().Heal(1);
+		Of<Player>("Player").Heal(1);
 		Assert.Contains("hearts FEE", Run(""));
 	}
 
