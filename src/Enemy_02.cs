@@ -14,7 +14,7 @@ public class Enemy_02 : MonoBehaviour {
 	/// </summary>
 	void Shoot(){
 		Invoke("Shoot", fireRate);
-		GameObject shot = Instantiate(projectile, transform.position, transform.rotation) as GameObject;
+		GameObject shot = Instantiate(projectile, transform.position, transform.rotation);
 		shot.GetComponent<Projectile>().direction = (Player.posi.position - transform.position).normalized;
 	}
 

@@ -31,7 +31,7 @@ public class HeartContainer : MonoBehaviour {
 
 	private void FirstLives(){
 		for(int x = 0; x <= _player.currentHealth - 1; x++){
-			GameObject gameObject = Instantiate(_full, new Vector3(heartGap * x, 0, 0), transform.rotation) as GameObject;
+			GameObject gameObject = Instantiate(_full, new Vector3(heartGap * x, 0, 0), transform.rotation);
 			gameObject.transform.SetParent (transform, false);
 			Hearts[x] = gameObject;
 		}
@@ -108,7 +108,7 @@ public class HeartContainer : MonoBehaviour {
 		Destroy(Hearts[heartContainerCount]);
 		Debug.Log("second");
 		Hearts[heartContainerCount] = null;
-		GameObject gameObject = Instantiate(heartTemplate, new Vector3(0, 0, 0), transform.rotation) as GameObject;
+		GameObject gameObject = Instantiate(heartTemplate, new Vector3(0, 0, 0), transform.rotation);
 		gameObject.transform.SetParent (transform, false);
 		gameObject.transform.position = temp;
 		Hearts[heartContainerCount] = gameObject;
