@@ -31,9 +31,9 @@ public class HeartContainer : MonoBehaviour {
 
 	private void FirstLives(){
 		for(int x = 0; x <= _player.currentHealth - 1; x++){
-			GameObject gameObject = Instantiate(_full, new Vector3(heartGap * x, 0, 0), transform.rotation);
-			gameObject.transform.SetParent (transform, false);
-			Hearts[x] = gameObject;
+			GameObject heart = Instantiate(_full, new Vector3(heartGap * x, 0, 0), transform.rotation);
+			heart.transform.SetParent (transform, false);
+			Hearts[x] = heart;
 		}
 	}
 
@@ -108,9 +108,9 @@ public class HeartContainer : MonoBehaviour {
 		Destroy(Hearts[heartContainerCount]);
 		Debug.Log("second");
 		Hearts[heartContainerCount] = null;
-		GameObject gameObject = Instantiate(heartTemplate, new Vector3(0, 0, 0), transform.rotation);
-		gameObject.transform.SetParent (transform, false);
-		gameObject.transform.position = temp;
-		Hearts[heartContainerCount] = gameObject;
+		GameObject heart = Instantiate(heartTemplate, new Vector3(0, 0, 0), transform.rotation);
+		heart.transform.SetParent (transform, false);
+		heart.transform.position = temp;
+		Hearts[heartContainerCount] = heart;
 	}
 }

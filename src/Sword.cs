@@ -21,10 +21,10 @@ public class Sword : MonoBehaviour {
       // Random.value is between 0 and 1, so a drop chance of 0.25 drops on about a quarter of
       // bushes.
       if ( randomNumber <= Player.dropChance) {
-            GameObject gameObject = Instantiate(healthPack, _other.gameObject.transform.position, _other.gameObject.transform.rotation);
+            GameObject drop = Instantiate(healthPack, _other.gameObject.transform.position, _other.gameObject.transform.rotation);
 		    // The drop is placed under the bush's parent, so it stays after the bush is destroyed
 		    // one second later.
-		    gameObject.transform.SetParent (_other.gameObject.transform.parent, true);
+		    drop.transform.SetParent (_other.gameObject.transform.parent, true);
        }
     }
 }
