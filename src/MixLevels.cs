@@ -49,8 +49,7 @@ public class MixLevels : MonoBehaviour {
 	/// exposes no such parameter.
 	/// </summary>
 	public float GetMusicLevel(){
-		bool result = masterMixer.GetFloat("MusicVol", out musicValue);
-		if(result){
+		if(masterMixer.GetFloat("MusicVol", out musicValue)){
 			return musicValue;
 		}
 		else{
@@ -59,8 +58,7 @@ public class MixLevels : MonoBehaviour {
 	}
 
 	public float GetSFXLevel(){
-		bool result = masterMixer.GetFloat("SfxVol", out sfxValue);
-		if(result){
+		if(masterMixer.GetFloat("SfxVol", out sfxValue)){
 			return sfxValue;
 		}
 		else{

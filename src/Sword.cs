@@ -17,10 +17,9 @@ public class Sword : MonoBehaviour {
     }
 
     private void Drop(GameObject item, Collider2D _other) {
-      float randomNumber = Random.value;
       // Random.value is between 0 and 1, so a drop chance of 0.25 drops on about a quarter of
       // bushes.
-      if ( randomNumber <= Player.dropChance) {
+      if ( Random.value <= Player.dropChance) {
             GameObject drop = Instantiate(healthPack, _other.gameObject.transform.position, _other.gameObject.transform.rotation);
 		    // The drop is placed under the bush's parent, so it stays after the bush is destroyed
 		    // one second later.
