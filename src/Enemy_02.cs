@@ -15,7 +15,7 @@ public class Enemy_02 : MonoBehaviour {
 	void Shoot(){
 		Invoke("Shoot", fireRate);
 		GameObject shot = Instantiate(projectile, transform.position, transform.rotation);
-		shot.GetComponent<Projectile>().direction = (Player.posi.position - transform.position).normalized;
+		shot.GetComponent<Projectile>().direction = (Player.playerTransform.position - transform.position).normalized;
 	}
 
 	void Damage(float damage){

@@ -21,7 +21,7 @@ public class Player : MonoBehaviour {
 	public static float AD;
 
 	public static float YPosition;
-	public static Transform posi;
+	public static Transform playerTransform;
 	private float oldSpeed;
 	private float slowSpeed;
 
@@ -93,7 +93,7 @@ public class Player : MonoBehaviour {
 			if(currentHealth > 0){
 				// Pause is only handled while alive, so escape does nothing on the death screen.
 				PauseToggle();
-				posi = gameObject.transform;
+				playerTransform = gameObject.transform;
 				YPosition = transform.position.y;
 			}
 
