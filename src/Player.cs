@@ -27,7 +27,7 @@ public class Player : MonoBehaviour {
 
 	private GameObject DeathCanvas, storyCanvas, pauseCanvas, optionsWindow;
 
-	private GameObject shN,shE,shS,shW,Shield;
+	private GameObject shN,shE,shS,shW,shieldHolder;
 
 	private bool blocking, attacking, damaged, dead, finish;
 	private string playerdir;
@@ -80,7 +80,7 @@ public class Player : MonoBehaviour {
 		shS.SetActive(false);
 		shW.SetActive(false);
 
-		this.Shield = GameObject.FindGameObjectWithTag("Shieldholder");
+		this.shieldHolder = GameObject.FindGameObjectWithTag("Shieldholder");
 		healthbar = GameObject.Find("Health").GetComponent<Image>();
 		healthscale = healthbar.transform.localScale;
 		hearts = GameObject.Find("Health").GetComponent<HeartContainer>();
@@ -121,7 +121,7 @@ public class Player : MonoBehaviour {
 
 				// The shield holder follows the player every frame so the directional shields stay
 				// on it.
-				this.Shield.transform.position = this.transform.position;
+				this.shieldHolder.transform.position = this.transform.position;
 
 				HealthManager();
 				HealthUpdate();
