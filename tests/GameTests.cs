@@ -7,10 +7,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job of ../shared/JOBS.md played through the start's scenes, line by line as typed at
-/// `dotnet run`, then the rules that the jobs rest on.
+/// What the game offers a player, played through the start's scenes, line by line as typed at
+/// `dotnet run`, then the rules that it rests on.
 /// </summary>
-public class JobTests {
+public class GameTests {
 	static string Run(params string[] lines) {
 		string status = null;
 		foreach(string line in lines) {
